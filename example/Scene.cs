@@ -248,7 +248,7 @@ public static class Scene
 		g = group("g02/g02_02", 3);
 		pBat toHero = item<pBat>(g, "pBat03", 0, 11, RigidbodyType2D.Dynamic);
 		toHero.isFlyToHero = true;
-		toHero.yStartToHero = 0.75f;
+		toHero.delayToHero = 1;
 		pBat vert = item<pBat>(g, "pBat04", -2, 14, RigidbodyType2D.Dynamic);
 		vert.dirVert = -1;
 		vert.yStartVert = 0.8f;
@@ -324,6 +324,7 @@ public static class Scene
 		{
 			Object.DestroyImmediate(go.GetComponent<CircleCollider2D>());
 			go.AddComponent<PolygonCollider2D>().points = new[] { new Vector2(-0.5f, 0), new Vector2(0, 0.3f), new Vector2(0.5f, 0), new Vector2(0, -0.3f) };
+			go.GetComponent<Rigidbody2D>().mass = 50;
 			go.GetComponent<Rigidbody2D>().drag = 1;
 			anim(go, clip("aBatFly", 0.4f, true));
 		}
