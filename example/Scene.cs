@@ -282,8 +282,9 @@ public static class Scene
 		joint<HingeJoint2D>(balloonA.gameObject, basket.gameObject);
 		anim(balloonA.gameObject, clip("aBalloonABurst", 0.3f, false, "endBurst", 0.3f));
 
-		// g05: a concave wall drawn by its mesh mask
+		// g05: a concave wall drawn by its mesh mask, and a marker
 		g = group("g05/g05_01", 2);
+		item<pMarker>(g, "pMarker03", 0, 16, null);
 		pItem wall = item<pItem>(g, "pWall01", -2.5f, 11, RigidbodyType2D.Static);
 		Object.DestroyImmediate(wall.GetComponent<CircleCollider2D>());
 		wall.gameObject.AddComponent<PolygonCollider2D>().points = new[] { new Vector2(-1, -1), new Vector2(1, -1), new Vector2(1, 0), new Vector2(0, 0), new Vector2(0, 1), new Vector2(-1, 1) };

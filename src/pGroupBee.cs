@@ -19,12 +19,6 @@ public class pGroupBee : pGroup
 	{
 		base.Start();
 
-		// The copy placed straight in the scene only serves as the debug group.
-		if (isDebug) 
-		{
-			return ;
-		}
-
 		GB = this;
 
 		Invoke("nextWave", wavePause);

@@ -110,6 +110,7 @@ public class RunTests
 
 		Assert.Equal(1, head.balloonsCount);
 		Assert.Null(head.balloonL);
+		Assert.Same(head.bR, head.getTarget());
 		Assert.True(Play.plays(left, "aBalloonBurst"));
 		Assert.Equal(2, hand.lastFrameNum);
 		Assert.True(rope == null);

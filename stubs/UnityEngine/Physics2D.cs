@@ -184,7 +184,9 @@ namespace UnityEngine
 
         static int depth(Transform t) => t.parent == null ? 0 : 1 + depth(t.parent);
 
-        // Colliders touch when their bounding circles overlap; each side gets the message when a touch begins.
+        // Colliders touch when their bounding circles overlap; each side gets the message when a touch
+        // begins. A collision needs a dynamic body, a trigger a body that is not static, and joined
+        // bodies don't touch each other, as in the engine.
         static void touch(List<Collider2D> colliders, Func<Rigidbody2D, Rigidbody2D> groupOf)
         {
             var now = new HashSet<(Collider2D, Collider2D)>();
