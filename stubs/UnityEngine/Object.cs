@@ -204,7 +204,6 @@ namespace UnityEngine
         public Vector3 localPosition { get => localPositionField; set => localPositionField = value; }
         public Vector3 localScale { get => localScaleField; set => localScaleField = value; }
         public Vector3 localEulerAngles { get => new Vector3(0, 0, localAngle); set => localAngle = value.z; }
-        public Vector3 eulerAngles { get => new Vector3(0, 0, worldAngle); set => worldAngle = value.z; }
 
         public Vector3 position
         {

@@ -47,10 +47,9 @@ namespace UnityEngine
     {
         public Rigidbody2D connectedBody;
     }
-    public class AnchoredJoint2D : Joint2D { }
-    public class HingeJoint2D : AnchoredJoint2D { }
-    public class DistanceJoint2D : AnchoredJoint2D { }
-    public class FixedJoint2D : AnchoredJoint2D { }
+    public class HingeJoint2D : Joint2D { }
+    public class DistanceJoint2D : Joint2D { }
+    public class FixedJoint2D : Joint2D { }
     public class RelativeJoint2D : Joint2D { }
     public class TargetJoint2D : Joint2D
     {
@@ -60,7 +59,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
         internal virtual float boundRadius => 0.5f;
     }
@@ -96,8 +94,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public GameObject gameObject { get; internal set; }
-        public Collider2D collider { get; internal set; }
-        public Rigidbody2D rigidbody { get; internal set; }
         public ContactPoint2D[] contacts { get; internal set; }
     }
 
@@ -198,7 +194,7 @@ namespace UnityEngine
             for (int i = 0; i < n; i++)
             {
                 Transform t = colliders[i].transform;
-                centers[i] = t.TransformPoint(colliders[i].offset);
+                centers[i] = t.position;
                 Vector3 s = t.lossyScale;
                 radii[i] = colliders[i].boundRadius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y));
                 bodies[i] = colliders[i].attachedRigidbody;
@@ -239,7 +235,7 @@ namespace UnityEngine
 
         static Collision2D collision(Collider2D other, Vector2 point) => new Collision2D
         {
-            gameObject = other.gameObject, collider = other, rigidbody = other.attachedRigidbody,
+            gameObject = other.gameObject,
             contacts = new[] { new ContactPoint2D { point = point } }
         };
     }
