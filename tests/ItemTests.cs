@@ -158,7 +158,7 @@ public class ItemTests
 
 		Play.run(0.1f);
 
-		pItem stone = boulders.transform.parent.GetComponentInChildren<pItem>(), board = null;
+		pItem stone = null, board = null;
 		foreach (pItem it in boulders.transform.parent.GetComponentsInChildren<pItem>()) if (it.name == "pStone01_2(Clone)") stone = it;
 		foreach (pItem it in boards.transform.parent.GetComponentsInChildren<pItem>()) if (it.name == "pBoard01(Clone)") board = it;
 		Assert.Equal("pStone01_2(Clone)", stone.name);
