@@ -207,7 +207,7 @@ namespace UnityEngine
                     if (a != null && b != null && groupOf(a) == groupOf(b)) continue;
                     bool trigger = colliders[i].isTrigger || colliders[k].isTrigger;
                     bool aMoves = a != null && a.moves, bMoves = b != null && b.moves;
-                    bool dynamic = a != null && a.simulated && a.bodyType == RigidbodyType2D.Dynamic || b != null && b.simulated && b.bodyType == RigidbodyType2D.Dynamic;
+                    bool dynamic = a != null && a.bodyType == RigidbodyType2D.Dynamic || b != null && b.bodyType == RigidbodyType2D.Dynamic;
                     if (trigger ? !(aMoves || bMoves) : !dynamic) continue;
                     Vector2 d = centers[k] - centers[i];
                     if (d.magnitude > radii[i] + radii[k]) continue;
