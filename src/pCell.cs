@@ -48,9 +48,6 @@ public class pCell : MonoBehaviour
 
         if(isOpen_ == 1)
             isOpen = true;
-
-        ////////////////// for test ////////
-        isOpen = true;
     }
     void save ()
     {

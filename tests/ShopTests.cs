@@ -22,6 +22,8 @@ public class ShopTests
 	public void theShopShowsTabsOfCellsAndDressesTheNextHero ()
 	{
 		Play.start();
+		// Cell 3 of the clothes was unlocked in an earlier run.
+		PlayerPrefs.SetInt("isCellOpen_0_3", 1);
 		pShop shop = pShop.SHOP;
 
 		shop.openShop();
@@ -55,18 +57,28 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void aRewardedVideoUnlocksACellAndBackClosesTheShopAndTheDim ()
+	public void aRewardedVideoUnlocksACellForGoodAndBackClosesTheShopAndTheDim ()
 	{
 		Play.start();
 		pShop shop = pShop.SHOP;
 		shop.openShop();
 		PlayerLoop.Step();
+		pCell baseball = cell(1, 2);
 
-		cell(1, 3).bAdsShop();
+		Assert.True(baseball.adsShopButton.gameObject.activeSelf);
+		Assert.False(baseball.selectButton.gameObject.activeSelf);
+		baseball.bAdsShop();
+		Assert.True(baseball.adsShopButton.gameObject.activeSelf);
 		Assert.Equal(1, shop.lSkinsSelected[1]);
+		Assert.NotEqual("frame1", frame(baseball));
+		Assert.Equal(0, PlayerPrefs.GetInt("isCellOpen_1_3"));
+
 		pAds.ADS.setRewardedReadyForTest(true);
-		cell(1, 3).bAdsShop();
-		Assert.Equal(4, shop.lSkinsSelected[1]);
+		baseball.bAdsShop();
+		Assert.False(baseball.adsShopButton.gameObject.activeSelf);
+		Assert.Equal(3, shop.lSkinsSelected[1]);
+		Assert.Equal("frame1", frame(baseball));
+		Assert.Equal(1, PlayerPrefs.GetInt("isCellOpen_1_3"));
 		Assert.False(pAds.ADS.hasRewarded());
 
 		pLocation.LOCATION.gameObject.SetActive(false);
@@ -77,6 +89,16 @@ public class ShopTests
 		Assert.False(shop.gameObject.activeSelf);
 		Assert.False(pDim.DIM_BG.gameObject.activeSelf);
 		Assert.True(pLocation.LOCATION.gameObject.activeSelf);
+
+		// A new scene, with what was saved kept.
+		Scene.build();
+		PlayerLoop.Step();
+		pShop.SHOP.openShop();
+		PlayerLoop.Step();
+		Assert.True(cell(1, 2).selectButton.gameObject.activeSelf);
+		Assert.False(cell(1, 2).adsShopButton.gameObject.activeSelf);
+		Assert.False(cell(1, 3).selectButton.gameObject.activeSelf);
+		Assert.True(cell(1, 3).adsShopButton.gameObject.activeSelf);
 	}
 
 	[Fact]
