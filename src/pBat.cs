@@ -140,9 +140,9 @@ public class pBat : pItem {
 
 	private void stepFly() {
 
-		// A waiting or offscreen bat is carried along with the camera movement so it keeps its
-		// place on screen.
-		if ((isFlyToHero && needFollow) || Camera.main.WorldToScreenPoint(transform.position).y < -0.1f) {
+		// A bat waiting for its timer, or offscreen, is carried along with the camera movement so
+		// it keeps its place on screen; one that waits for a height is not, so it can reach it.
+		if ((isFlyToHero && needFollow && yStartToHero == 0) || Camera.main.WorldToScreenPoint(transform.position).y < -0.1f) {
 			Vector3 v = transform.position;
 			v += pCamera.CAMERA.vLastMove;
 			transform.position = v;
