@@ -153,11 +153,13 @@ public class pMeshMask : MonoBehaviour
     void OnDestroy ()
     {
         // In the editor the created outline is removed with the mask so it does not linger in the
-        // scene.
+        // scene. The mesh made in Start goes with the mask in either mode.
         if(!Application.isPlaying)
         {
             DestroyImmediate(lineRenderer);
             DestroyImmediate(line);
+            DestroyImmediate(myMesh);
         }
+        else Destroy(myMesh);
     }
 }

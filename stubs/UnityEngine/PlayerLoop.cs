@@ -52,11 +52,16 @@ namespace UnityEngine
             Input.endStep();
         }
 
-        // What the host destroyed between two steps is gone before the next one, as after a frame.
+        // What the host destroyed between two steps is gone before the next one, as after a frame;
+        // so is what an OnDestroy destroys on the way.
         static void destroyPending()
         {
-            foreach (Object o in pendingDestroys.ToArray()) destroyNow(o);
-            pendingDestroys.Clear();
+            while (pendingDestroys.Count > 0)
+            {
+                Object o = pendingDestroys[0];
+                pendingDestroys.RemoveAt(0);
+                destroyNow(o);
+            }
         }
 
         // Start, once, for each new active script, also for those that the Start calls create.
