@@ -399,8 +399,7 @@ public class pGen : MonoBehaviour
 						return getGroupByType();
 				}
 
-				// Random.value can return 1.0, giving an index equal to Count.
-				int r = (int) (Random.value * lOKTypes.Count);
+				int r = Random.Range(0, lOKTypes.Count);
 				string s = lOKTypes[r];
 
 				typeLast = (int) hGroupTypes[s];

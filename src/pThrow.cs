@@ -116,7 +116,7 @@ public class pThrow : pItem
                         return ;
                 }
 
-                int rand = (int) (Random.value * lItems.Count);
+                int rand = Random.Range(0, lItems.Count);
 
                 pItem ct = Instantiate(lItems[rand]).GetComponent<pItem>();
                 ct.transform.SetParent(transform.parent);

@@ -87,5 +87,7 @@ namespace UnityEngine
         public static void InitState(int seed) => rng = new System.Random(seed);
         // From 0 to 1, both included, as in the engine.
         public static float value => (float)(rng.Next(0, (1 << 24) + 1) / (double)(1 << 24));
+        // From min to max, max left out.
+        public static int Range(int min, int max) => rng.Next(min, max);
     }
 }
