@@ -390,10 +390,11 @@ public class pGen : MonoBehaviour
 				}
 
 				// When every candidate is filtered out the history is cleared and the pick
-				// retried; if only one type has this difficulty the type filter alone still
-				// rejects all, and the recursion never ends.
+				// retried; if only the last type has this difficulty the type filter alone still
+				// rejects all, so with the history already empty it is dropped.
 				if (lOKTypes.Count == 0) 
 				{						
+						if (lLastGroups.Count == 0) typeLast = -1;
 						lLastGroups.Clear();
 
 						return getGroupByType();

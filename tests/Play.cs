@@ -13,9 +13,9 @@ static class Play
 {
 	/// <summary>
 	/// A new scene as the example builds it, after its first step; past 3 earlier runs there is no
-	/// tutorial.
+	/// tutorial. The prefabs may be changed before that step.
 	/// </summary>
-	public static void start (int mode = 1, int runsBefore = 3, bool godMode = false, int height = 1920)
+	public static void start (int mode = 1, int runsBefore = 3, bool godMode = false, int height = 1920, Action prefabs = null)
 	{
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.SetInt("runNumTotal", runsBefore);
@@ -23,6 +23,7 @@ static class Play
 		Screen.SetResolution(1080, height, false);
 		Scene.build(mode);
 		GameObject.Find("MAIN").GetComponent<pGame>().godMode = godMode;
+		prefabs?.Invoke();
 		PlayerLoop.Step();
 	}
 

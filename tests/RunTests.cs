@@ -37,6 +37,23 @@ public class RunTests
 	}
 
 	[Fact]
+	public void aDifficultyWhoseGroupsAreAllOfTheLastTypeStillGivesAGroup ()
+	{
+		Play.start(godMode: true, prefabs: () => {
+			foreach (string s in new[] { "g02/g02_01", "g03/g03_01", "g04/g04_01", "g05/g05_01" }) 
+			{
+				Resources.Load<GameObject>(s).GetComponent<pGroup>().difficulty = 3;
+			}
+			Resources.Load<GameObject>("g01/g01_02").GetComponent<pGroup>().difficulty = 2;
+		});
+
+		List<string> seen = Play.groupsPlaced(29);
+
+		Assert.Equal("g01_01 (1) L1", seen[2]);
+		Assert.Equal("g01_02 (2) L2", seen[4]);
+	}
+
+	[Fact]
 	public void theHeroClimbsAndItsBestDistanceIsKeptPerMode ()
 	{
 		Play.start();
