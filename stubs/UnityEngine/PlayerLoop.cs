@@ -56,12 +56,8 @@ namespace UnityEngine
         // so is what an OnDestroy destroys on the way.
         static void destroyPending()
         {
-            while (pendingDestroys.Count > 0)
-            {
-                Object o = pendingDestroys[0];
-                pendingDestroys.RemoveAt(0);
-                destroyNow(o);
-            }
+            for (int i = 0; i < pendingDestroys.Count; i++) destroyNow(pendingDestroys[i]);
+            pendingDestroys.Clear();
         }
 
         // Start, once, for each new active script, also for those that the Start calls create.
