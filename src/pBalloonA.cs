@@ -42,7 +42,7 @@ public class pBalloonA : pObj
 
 		HingeJoint2D jhT = GetComponent<HingeJoint2D>();
 		
-		GameObject ll = jhT.connectedBody.gameObject;
+		GameObject oLoad = jhT.connectedBody.gameObject;
 
 		gotoAndStop("aBalloonABurst", 1);
 	}
@@ -157,10 +157,10 @@ public class pBalloonA : pObj
 
 		HingeJoint2D jhT = GetComponent<HingeJoint2D>();
 		
-		GameObject ll = jhT.connectedBody.gameObject;
+		GameObject oLoad = jhT.connectedBody.gameObject;
 
 		// The connected object is removed so the balloon is no longer held.
-		Destroy(ll);
+		Destroy(oLoad);
 
 		pMedia.media().playSound(gameObject, "mBurst");
 

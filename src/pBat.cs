@@ -236,8 +236,8 @@ public class pBat : pItem {
 
 		state = "flyAway";
 
-		PolygonCollider2D capsuleCollider = GetComponent<PolygonCollider2D>();
-		if (capsuleCollider) {
+		PolygonCollider2D polygonCollider = GetComponent<PolygonCollider2D>();
+		if (polygonCollider) {
 
 			if (isFlyAvayVert) {
 				vForceAway = new Vector2(0.75f, 1.15f);

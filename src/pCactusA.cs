@@ -75,7 +75,7 @@ public class pCactusA : pItem
 		pThorn thorn = go.GetComponent<pThorn> ();
 		thorn.cactusA = this;
 		thorn.transform.SetParent (transform.parent);
-		Rigidbody2D thorn_r = thorn.GetComponent<Rigidbody2D> ();
+		Rigidbody2D thornBody = thorn.GetComponent<Rigidbody2D> ();
 		Vector3 handVector;
 		// Odd counts use hand1 and even counts use hand2, so the first thorn leaves hand2.
 		if(fireNum%2 == 1)
@@ -95,12 +95,12 @@ public class pCactusA : pItem
 			r += 180f;
 			v = Vector2.left;
 		}
-		thorn_r.rotation = r;
+		thornBody.rotation = r;
 		// Scaling by mass gives a launch speed of 14 to 22 whatever the thorn's mass.
-		float s = fireDir * thorn_r.mass * (14f + Random.value*8f);
-		v = (Quaternion.Euler (0, 0, thorn_r.rotation) * v);
+		float s = fireDir * thornBody.mass * (14f + Random.value*8f);
+		v = (Quaternion.Euler (0, 0, thornBody.rotation) * v);
 		v.Scale (new Vector2 (s, s));
-		thorn_r.AddForce (v, ForceMode2D.Impulse);
+		thornBody.AddForce (v, ForceMode2D.Impulse);
 	}
 
 }

@@ -32,7 +32,7 @@ public class pGen : MonoBehaviour
 
 		private List<string> lLastGroups = new List<string>();
 
-		private int ggCount = 5;
+		private int typesCount = 5;
 		private int difficultiesCount = 3;
 		/// <summary>
 		/// Difficulty sequence for the run; after the last entry play loops back to iDiffCycle, so
@@ -91,7 +91,7 @@ public class pGen : MonoBehaviour
 		{
 				// main groups
 				llGroups.Add(new List<string>());
-				for (int i = 0; i < ggCount; i++) 
+				for (int i = 0; i < typesCount; i++) 
 				{
 						llGroups.Add(new List<string>());
 				}
@@ -104,7 +104,7 @@ public class pGen : MonoBehaviour
 				}
 
 				// fill groups
-				for (int i = 0; i < ggCount; i++) 
+				for (int i = 0; i < typesCount; i++) 
 				{
 						int j = 0;
 
@@ -292,16 +292,16 @@ public class pGen : MonoBehaviour
 				{
 					if (!pGame.GAME.isContinue && groupNum == 1 && runNumTotal <= tutorialRunCount && !currentGroup) 
 					{
-							GameObject oriH = Resources.Load("g00/g00_02") as GameObject;
-							return oriH.GetComponent<pGroup>();
+							GameObject oGroup = Resources.Load("g00/g00_02") as GameObject;
+							return oGroup.GetComponent<pGroup>();
 					}
 
 					// In mode 1 every odd slot is the level marker group, so real groups take the
 					// even slots.
 					if (groupNum % 2 == 1) 
 					{
-							GameObject oriG = Resources.Load("g00/g00_01") as GameObject;
-							return oriG.GetComponent<pGroup>();
+							GameObject oGroup = Resources.Load("g00/g00_01") as GameObject;
+							return oGroup.GetComponent<pGroup>();
 					}
 				}
 
@@ -331,16 +331,16 @@ public class pGen : MonoBehaviour
 								}
 						}
 
-						GameObject sts = Resources.Load(llGroups[r][rr]) as GameObject;
+						GameObject oGroup = Resources.Load(llGroups[r][rr]) as GameObject;
 
-						gr = sts.GetComponent<pGroup>();
+						gr = oGroup.GetComponent<pGroup>();
 				}
 				else 
 				{
 						if (runNumTotal <= tutorialRunCount && groupNum == 2) 
 						{
-							GameObject oriH = Resources.Load("g00/g00_03") as GameObject;
-							return oriH.GetComponent<pGroup>();
+							GameObject oGroup = Resources.Load("g00/g00_03") as GameObject;
+							return oGroup.GetComponent<pGroup>();
 						}
 
 						gr = getGroupByType();
@@ -370,29 +370,29 @@ public class pGen : MonoBehaviour
 		/// </summary>
 		pGroup getGroupByType ()
 		{
-				int tDif = lDifficulties[iDiffCurrent];
+				int difficulty = lDifficulties[iDiffCurrent];
 
-				List<string> lOKTypes = new List<string>();
+				List<string> lOKGroups = new List<string>();
 				
-				foreach (string tyg in llGroupsDifficulty[tDif]) 
+				foreach (string sGroup in llGroupsDifficulty[difficulty]) 
 				{
-						if (lLastGroups.Contains(tyg)) 
+						if (lLastGroups.Contains(sGroup)) 
 						{
 								continue;
 						}
 
-						int tT = (int) hGroupTypes[tyg];
+						int type = (int) hGroupTypes[sGroup];
 
-						if (tT != typeLast) 
+						if (type != typeLast) 
 						{
-								lOKTypes.Add(tyg);								
+								lOKGroups.Add(sGroup);								
 						}
 				}
 
 				// When every candidate is filtered out the history is cleared and the pick
 				// retried; if only the last type has this difficulty the type filter alone still
 				// rejects all, so with the history already empty it is dropped.
-				if (lOKTypes.Count == 0) 
+				if (lOKGroups.Count == 0) 
 				{						
 						if (lLastGroups.Count == 0) typeLast = -1;
 						lLastGroups.Clear();
@@ -400,12 +400,12 @@ public class pGen : MonoBehaviour
 						return getGroupByType();
 				}
 
-				int r = Random.Range(0, lOKTypes.Count);
-				string s = lOKTypes[r];
+				int r = Random.Range(0, lOKGroups.Count);
+				string s = lOKGroups[r];
 
 				typeLast = (int) hGroupTypes[s];
 
-				GameObject oriY = Resources.Load(s) as GameObject;
+				GameObject oGroup = Resources.Load(s) as GameObject;
 				 
 				lLastGroups.Add(s);
 				if (lLastGroups.Count > lastGroupsMax) 
@@ -413,7 +413,7 @@ public class pGen : MonoBehaviour
 						lLastGroups.RemoveAt(0);
 				}
 
-				return oriY.GetComponent<pGroup>();
+				return oGroup.GetComponent<pGroup>();
 		}
 
 		pGroup genGroup ()

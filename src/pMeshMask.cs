@@ -23,7 +23,7 @@ public class pMeshMask : MonoBehaviour
     float lineWidthFORCE = .08f;
 
 
-    PolygonCollider2D polyColllider;
+    PolygonCollider2D polyCollider;
     Vector2[] polyVertices2;
 
 
@@ -71,7 +71,7 @@ public class pMeshMask : MonoBehaviour
         
 
         
-        polyColllider = GetComponent<PolygonCollider2D>();
+        polyCollider = GetComponent<PolygonCollider2D>();
         stepMaskMesh();
 	}
 	
@@ -87,7 +87,7 @@ public class pMeshMask : MonoBehaviour
 
     void stepMaskMesh ()
     {
-        polyVertices2=polyColllider.points;
+        polyVertices2=polyCollider.points;
         Vector3[] polyVertices3 = new Vector3[polyVertices2.Length];
         // One extra point closes the outline back to the first vertex.
         lineVertices3 = new Vector3[polyVertices2.Length+1];
@@ -141,7 +141,7 @@ public class pMeshMask : MonoBehaviour
     }
 
 
-    bool GreaterEqual(Vector2 a, Vector2 b)
+    bool isEqual(Vector2 a, Vector2 b)
     {
         if(a.x == b.x && a.y == b.y)
             return true;
