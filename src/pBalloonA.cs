@@ -40,10 +40,6 @@ public class pBalloonA : pObj
 			}
 		}
 
-		HingeJoint2D jhT = GetComponent<HingeJoint2D>();
-		
-		GameObject oLoad = jhT.connectedBody.gameObject;
-
 		gotoAndStop("aBalloonABurst", 1);
 	}
 

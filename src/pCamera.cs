@@ -31,10 +31,9 @@ public class pCamera : MonoBehaviour
         float sizeCam = 7.25f;
         // Zoom scales with aspect relative to 1.775. For 2340×1080, xScreen ≈ 1.22, xCam ≈ 1.11
         // and the orthographic size ≈ 8.05.
-        xScreen = (float)Screen.height/(float)Screen.width/1.775f;
+        xScreen = (float)Screen.height/Screen.width/1.775f;
         xCam = 1 + (xScreen-1)*0.5f;
-        float cSize = sizeCam*xCam;
-        Camera.main.orthographicSize=cSize;
+        Camera.main.orthographicSize=sizeCam*xCam;
 
         // The aim offsets scale with the same zoom factor.
         lenToHero *= xCam *.95f;

@@ -75,11 +75,8 @@ public class pFace : pObj
 			else 
 			{
 				// Linear blend from the previous target to the new one over fcMove steps.
-				Vector3 ppa1 = p1_1 + (p1_2 - p1_1) * (fMove / fcMove);
-				Vector3 ppa2 = p2_1 + (p2_2 - p2_1) * (fMove / fcMove);
-
-				pupil1.transform.localPosition = ppa1;
-				pupil2.transform.localPosition = ppa2;
+				pupil1.transform.localPosition = p1_1 + (p1_2 - p1_1) * (fMove / fcMove);
+				pupil2.transform.localPosition = p2_1 + (p2_2 - p2_1) * (fMove / fcMove);
 			}
 		}
 		else if (fNoMove >= 0) 

@@ -418,7 +418,7 @@ public class pGen : MonoBehaviour
 
 		pGroup genGroup ()
 		{
-				pGroup groupNew = Instantiate(nextGroup) as pGroup;  
+				pGroup groupNew = Instantiate(nextGroup);  
 
 				if (debugGroup)
 				{

@@ -34,8 +34,7 @@ public class pGenBee : pObj
 
 	private void follow()
 	{
-		Vector3 wP = Camera.main.ViewportToWorldPoint (pos0);
-		transform.position = wP;
+		transform.position = Camera.main.ViewportToWorldPoint (pos0);
 	}
 
 
