@@ -239,7 +239,7 @@ public class pGen : MonoBehaviour
 						}
 						else
 						{
-								Destroy(oCh.gameObject);								
+								Destroy(oCh);								
 						}
 				}
 		}

@@ -55,7 +55,7 @@ public class pGroup : MonoBehaviour
                         }
                         else
                         {
-                                Destroy(oCh.gameObject);								
+                                Destroy(oCh);								
                         }
                 }
 
